@@ -1,0 +1,9 @@
+namespace DSMediaPlayerCore
+{
+    public interface IMediaPlayerCoreFactory
+    {
+        IStatefulMediaPlayerCore GetStatefulMediaPlayerWithMediaElement { get; }
+
+        IStatefulMediaPlayerCore GetStatefulMediaPlayerFromMediaPlayerCore(IMediaPlayerCore mediaPlayerCore);
+    }
+}

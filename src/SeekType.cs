@@ -1,0 +1,11 @@
+namespace DSMediaPlayerCore
+{
+    /// <summary>
+    /// Whether a seek steps by SecondsToSeek or by FramesToSeek.
+    /// </summary>
+    public enum SeekType
+    {
+        Frame,
+        Second
+    }
+}
