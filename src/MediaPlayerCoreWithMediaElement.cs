@@ -471,10 +471,10 @@ namespace DSMediaPlayerCore
             _fileInfoInstByMediaInfo.Open(fileName);
             String frameRate = _fileInfoInstByMediaInfo.FrameRate;
             Double actualFrameRate;
-            if (false == Double.TryParse(frameRate, out actualFrameRate))
+            if (false == Double.TryParse(frameRate, NumberStyles.Float, CultureInfo.InvariantCulture, out actualFrameRate))
             {
                 String frameRateNominal = _fileInfoInstByMediaInfo.Get(StreamKind.Video, 0, "FrameRate_Nominal");
-                if (false == Double.TryParse(frameRateNominal, out actualFrameRate))
+                if (false == Double.TryParse(frameRateNominal, NumberStyles.Float, CultureInfo.InvariantCulture, out actualFrameRate))
                 {
                     actualFrameRate = 23.0;
                 }
