@@ -281,10 +281,11 @@ namespace DSMediaPlayerCore
 
         /// <summary>
         /// The file starts to play so the element opens it; MediaOpened then stops it, because the
-        /// flag to keep playing is still false.
+        /// flag to keep playing is cleared here, even when a Play of the previous file set it.
         /// </summary>
         public void LoadFile(String filePath)
         {
+            _isToContinuePlayingAfterLoaded = false;
             PrepareMediaElementToLoadFile();
             SetMediaElementSource(new Uri(filePath, true));
 
