@@ -12,16 +12,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _playbackEndedLock;
-                lock (thisLock)
+                lock (_playbackEndedLock)
                 {
                     _playbackEnded += value;
                 }
             }
             remove
             {
-                Object thisLock = _playbackEndedLock;
-                lock (thisLock)
+                lock (_playbackEndedLock)
                 {
                     _playbackEnded -= value;
                 }
@@ -32,16 +30,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                object thisLock = _errorOccurredLock;
-                lock (thisLock)
+                lock (_errorOccurredLock)
                 {
                     _errorOccurred += value;
                 }
             }
             remove
             {
-                object thisLock = _errorOccurredLock;
-                lock (thisLock)
+                lock (_errorOccurredLock)
                 {
                     _errorOccurred -= value;
                 }
@@ -52,16 +48,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _playbackStartedLock;
-                lock (thisLock)
+                lock (_playbackStartedLock)
                 {
                     _playbackStarted += value;
                 }
             }
             remove
             {
-                Object thisLock = _playbackStartedLock;
-                lock (thisLock)
+                lock (_playbackStartedLock)
                 {
                     _playbackStarted -= value;
                 }
@@ -72,16 +66,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _playbackPausedLock;
-                lock (thisLock)
+                lock (_playbackPausedLock)
                 {
                     _playbackPaused += value;
                 }
             }
             remove
             {
-                Object thisLock = _playbackPausedLock;
-                lock (thisLock)
+                lock (_playbackPausedLock)
                 {
                     _playbackPaused -= value;
                 }
@@ -92,16 +84,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _playbackStoppedLock;
-                lock (thisLock)
+                lock (_playbackStoppedLock)
                 {
                     _playbackStopped += value;
                 }
             }
             remove
             {
-                Object thisLock = _playbackStoppedLock;
-                lock (thisLock)
+                lock (_playbackStoppedLock)
                 {
                     _playbackStopped -= value;
                 }
@@ -112,16 +102,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _mediaFileLoadedLock;
-                lock (thisLock)
+                lock (_mediaFileLoadedLock)
                 {
                     _mediaFileLoaded += value;
                 }
             }
             remove
             {
-                Object thisLock = _mediaFileLoadedLock;
-                lock (thisLock)
+                lock (_mediaFileLoadedLock)
                 {
                     _mediaFileLoaded -= value;
                 }
@@ -132,16 +120,14 @@ namespace DSMediaPlayerCore
         {
             add
             {
-                Object thisLock = _mediaFileUnloadedLock;
-                lock (thisLock)
+                lock (_mediaFileUnloadedLock)
                 {
                     _mediaFileUnloaded += value;
                 }
             }
             remove
             {
-                object thisLock = _mediaFileUnloadedLock;
-                lock (thisLock)
+                lock (_mediaFileUnloadedLock)
                 {
                     _mediaFileUnloaded -= value;
                 }
@@ -154,8 +140,7 @@ namespace DSMediaPlayerCore
         /// </summary>
         private void RaisePlaybackEndedEvent()
         {
-            Object thisLock = _playbackEndedLock;
-            lock (thisLock)
+            lock (_playbackEndedLock)
             {
                 // The status is set before handlers run, so a handler that reads MediaType or the
                 // status sees the new state.
@@ -173,8 +158,7 @@ namespace DSMediaPlayerCore
         /// </summary>
         private void RaiseErrorOccurredEvent(ErrorEventArgs e)
         {
-            Object thisLock = _errorOccurredLock;
-            lock (thisLock)
+            lock (_errorOccurredLock)
             {
                 _currentStatus = MediaPlayerState.Error;
                 if (null != _errorOccurred)
@@ -186,8 +170,7 @@ namespace DSMediaPlayerCore
 
         private void RaisePlaybackStartedEvent()
         {
-            Object thisLock = _playbackStartedLock;
-            lock (thisLock)
+            lock (_playbackStartedLock)
             {
                 _currentStatus = MediaPlayerState.Playing;
                 if (null != _playbackStarted)
@@ -199,8 +182,7 @@ namespace DSMediaPlayerCore
 
         private void RaisePlaybackPausedEvent()
         {
-            Object thisLock = _playbackPausedLock;
-            lock (thisLock)
+            lock (_playbackPausedLock)
             {
                 _currentStatus = MediaPlayerState.Paused;
                 if (null != _playbackPaused)
@@ -212,8 +194,7 @@ namespace DSMediaPlayerCore
 
         private void RaisePlaybackStoppedEvent()
         {
-            Object thisLock = _playbackStoppedLock;
-            lock (thisLock)
+            lock (_playbackStoppedLock)
             {
                 _currentStatus = MediaPlayerState.Stopped;
                 if (null != _playbackStopped)
@@ -225,8 +206,7 @@ namespace DSMediaPlayerCore
 
         private void RaiseMediaFileLoadedEvent()
         {
-            Object thisLock = _mediaFileLoadedLock;
-            lock (thisLock)
+            lock (_mediaFileLoadedLock)
             {
                 _currentStatus = MediaPlayerState.FileLoaded;
                 if (null != _mediaFileLoaded)
@@ -241,8 +221,7 @@ namespace DSMediaPlayerCore
         /// </summary>
         private void RaiseMediaFileUnloadedEvent()
         {
-            Object thisLock = _mediaFileUnloadedLock;
-            lock (thisLock)
+            lock (_mediaFileUnloadedLock)
             {
                 _currentStatus = MediaPlayerState.FileUnloaded;
                 if (null != _mediaFileUnloaded)
