@@ -402,8 +402,7 @@ namespace DSMediaPlayerCore
             Dispose(ref _memoryStream);
             _memoryStream = new MemoryStream();
             encoder.Save(_memoryStream);
-            Image image = Image.FromStream(_memoryStream);
-            return image;
+            return Image.FromStream(_memoryStream);
         }
 
         /// <summary>
