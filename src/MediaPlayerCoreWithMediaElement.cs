@@ -32,7 +32,7 @@ namespace DSMediaPlayerCore
         /// Returns zero when the element has no known duration yet, such as before MediaOpened, so
         /// Position clamps to zero until a file has opened.
         /// </summary>
-        private TimeSpan FalseDuration
+        private TimeSpan NaturalDurationOrZero
         {
             get
             {
@@ -95,11 +95,11 @@ namespace DSMediaPlayerCore
             // element is written only when its position is not already at the end.
             set
             {
-                if (value > FalseDuration)
+                if (value > NaturalDurationOrZero)
                 {
                     if (_mediaElement.Position != Duration)
                     {
-                        _mediaElement.Position = FalseDuration;
+                        _mediaElement.Position = NaturalDurationOrZero;
                     }
 
                     return;
@@ -169,7 +169,7 @@ namespace DSMediaPlayerCore
         {
             get
             {
-                return FalseDuration;
+                return NaturalDurationOrZero;
             }
         }
 
@@ -309,7 +309,7 @@ namespace DSMediaPlayerCore
         public void Play()
         {
             _currentStatus = MediaPlayerState.StartingPlayback;
-            if (_isMediaFileOpened && this.Position >= FalseDuration)
+            if (_isMediaFileOpened && this.Position >= NaturalDurationOrZero)
             {
                 if (Repeat)
                 {
