@@ -17,7 +17,7 @@ namespace DSMediaPlayerCore
     {
         private Boolean _isMediaFileOpened;
         private MediaPlayerState _currentStatus;
-        private FrameRateHelper _fileInfoInstByMediaInfo;
+        private FrameRateHelper _frameRateHelper;
         private SeekSettings _seekSettings;
         private MediaElement _mediaElement;
         private Boolean _isToContinuePlayingAfterLoaded;
@@ -463,24 +463,24 @@ namespace DSMediaPlayerCore
         /// </summary>
         private Double GetFrameRate(String fileName)
         {
-            if (null == _fileInfoInstByMediaInfo)
+            if (null == _frameRateHelper)
             {
-                _fileInfoInstByMediaInfo = new FrameRateHelper();
+                _frameRateHelper = new FrameRateHelper();
             }
 
-            _fileInfoInstByMediaInfo.Open(fileName);
-            String frameRate = _fileInfoInstByMediaInfo.FrameRate;
+            _frameRateHelper.Open(fileName);
+            String frameRate = _frameRateHelper.FrameRate;
             Double actualFrameRate;
             if (false == Double.TryParse(frameRate, NumberStyles.Float, CultureInfo.InvariantCulture, out actualFrameRate))
             {
-                String frameRateNominal = _fileInfoInstByMediaInfo.Get(StreamKind.Video, 0, "FrameRate_Nominal");
+                String frameRateNominal = _frameRateHelper.Get(StreamKind.Video, 0, "FrameRate_Nominal");
                 if (false == Double.TryParse(frameRateNominal, NumberStyles.Float, CultureInfo.InvariantCulture, out actualFrameRate))
                 {
                     actualFrameRate = 23.0;
                 }
             }
 
-            _fileInfoInstByMediaInfo.Close();
+            _frameRateHelper.Close();
             return actualFrameRate;
         }
 

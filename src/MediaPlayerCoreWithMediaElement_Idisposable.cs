@@ -49,10 +49,10 @@ namespace DSMediaPlayerCore
             if (disposing)
             {
                 // Release managed resources.
-                if (null != _fileInfoInstByMediaInfo)
+                if (null != _frameRateHelper)
                 {
-                    _fileInfoInstByMediaInfo.Close();
-                    _fileInfoInstByMediaInfo = null;
+                    _frameRateHelper.Close();
+                    _frameRateHelper = null;
                 }
 
                 _currentStatus = MediaPlayerState.Disposing;
